@@ -4,8 +4,8 @@ using System.Data.SqlClient;
 using System.Globalization;
 using System.Text;
 using System.Windows.Forms;
-using HaierLib.DBUtility;
-using HaierLib.Function;
+using IxridexLib.DBUtility;
+using IxridexLib.Function;
 
 namespace AlbeVo
 {

@@ -3,8 +3,8 @@ using System.Data;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using HaierLib.Function;
-using HaierLib.Controls;
+using IxridexLib.Function;
+using IxridexLib.Controls;
 
 namespace AlbeVo
 {
@@ -306,7 +306,7 @@ namespace AlbeVo
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle3 = new System.Windows.Forms.DataGridViewCellStyle();
             this.label1 = new System.Windows.Forms.Label();
-            this.mLoading1 = new HaierLib.Controls.MLoading();
+            this.mLoading1 = new IxridexLib.Controls.MLoading();
             this.chkUnit = new System.Windows.Forms.CheckBox();
             this.chkSize = new System.Windows.Forms.CheckBox();
             this.chkSupplier = new System.Windows.Forms.CheckBox();
@@ -316,21 +316,21 @@ namespace AlbeVo
             this.chkCategory = new System.Windows.Forms.CheckBox();
             this.chkBrand = new System.Windows.Forms.CheckBox();
             this.chkProduct = new System.Windows.Forms.CheckBox();
-            this.btnOK = new HaierLib.Controls.MButton();
+            this.btnOK = new IxridexLib.Controls.MButton();
             this.label2 = new System.Windows.Forms.Label();
-            this.txtDBFile = new HaierLib.Controls.ButtonTextBox();
+            this.txtDBFile = new IxridexLib.Controls.ButtonTextBox();
             this.grpLoc = new System.Windows.Forms.GroupBox();
-            this.cboLocation = new HaierLib.Controls.MComboBox();
+            this.cboLocation = new IxridexLib.Controls.MComboBox();
             this.label3 = new System.Windows.Forms.Label();
-            this.btnImportPOS = new HaierLib.Controls.MButton();
-            this.grid = new HaierLib.Controls.NDataGridView();
+            this.btnImportPOS = new IxridexLib.Controls.MButton();
+            this.grid = new IxridexLib.Controls.NDataGridView();
             this.chkIsAllStock = new System.Windows.Forms.CheckBox();
             this.chkIsAllState = new System.Windows.Forms.CheckBox();
             this.label4 = new System.Windows.Forms.Label();
             this.label5 = new System.Windows.Forms.Label();
-            this.txtDirPath = new HaierLib.Controls.ButtonTextBox();
+            this.txtDirPath = new IxridexLib.Controls.ButtonTextBox();
             this.label6 = new System.Windows.Forms.Label();
-            this.btnImportPhoto = new HaierLib.Controls.MButton();
+            this.btnImportPhoto = new IxridexLib.Controls.MButton();
             this.grpLoc.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.grid)).BeginInit();
             this.SuspendLayout();
@@ -463,7 +463,7 @@ namespace AlbeVo
             // 
             // btnOK
             // 
-            this.btnOK.BtnStyle = HaierLib.Controls.emunType.XPStyle.关闭;
+            this.btnOK.BtnStyle = IxridexLib.Controls.emunType.XPStyle.关闭;
             this.btnOK.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnOK.Font = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
             this.btnOK.Location = new System.Drawing.Point(360, 240);
@@ -486,8 +486,8 @@ namespace AlbeVo
             // txtDBFile
             // 
             this.txtDBFile.BackColor = System.Drawing.SystemColors.Window;
-            this.txtDBFile.ControlBorderStyle = HaierLib.Controls.ControlBorderStyle.Style1;
-            this.txtDBFile.ExpandButton = HaierLib.Controls.ButtonTextBox.ExpandButtonStyle.Browser;
+            this.txtDBFile.ControlBorderStyle = IxridexLib.Controls.ControlBorderStyle.Style1;
+            this.txtDBFile.ExpandButton = IxridexLib.Controls.ButtonTextBox.ExpandButtonStyle.Browser;
             this.txtDBFile.IsEnterJump = false;
             this.txtDBFile.LineColor = System.Drawing.Color.LightSteelBlue;
             this.txtDBFile.Location = new System.Drawing.Point(106, 63);
@@ -512,7 +512,7 @@ namespace AlbeVo
             // cboLocation
             // 
             this.cboLocation.ColumnWidths = "25;105";
-            this.cboLocation.ControlBorderStyle = HaierLib.Controls.ControlBorderStyle.Style1;
+            this.cboLocation.ControlBorderStyle = IxridexLib.Controls.ControlBorderStyle.Style1;
             this.cboLocation.DisplayMember = "LocationName";
             this.cboLocation.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawVariable;
             this.cboLocation.FormattingEnabled = true;
@@ -534,7 +534,7 @@ namespace AlbeVo
             // 
             // btnImportPOS
             // 
-            this.btnImportPOS.BtnStyle = HaierLib.Controls.emunType.XPStyle.关闭;
+            this.btnImportPOS.BtnStyle = IxridexLib.Controls.emunType.XPStyle.关闭;
             this.btnImportPOS.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnImportPOS.CustomBackColor2 = System.Drawing.Color.GreenYellow;
             this.btnImportPOS.Font = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
@@ -564,7 +564,7 @@ namespace AlbeVo
             this.grid.ColumnHeadersDefaultCellStyle = dataGridViewCellStyle2;
             this.grid.ColumnHeadersHeight = 25;
             this.grid.EnableHeadersVisualStyles = false;
-            this.grid.HeaderSpanInfo = new HaierLib.Controls.NDataGridView.SpanInfo[0];
+            this.grid.HeaderSpanInfo = new IxridexLib.Controls.NDataGridView.SpanInfo[0];
             this.grid.IncorporateColumns = new int[0];
             this.grid.Location = new System.Drawing.Point(310, 415);
             this.grid.Name = "grid";
@@ -635,8 +635,8 @@ namespace AlbeVo
             // txtDirPath
             // 
             this.txtDirPath.BackColor = System.Drawing.SystemColors.Window;
-            this.txtDirPath.ControlBorderStyle = HaierLib.Controls.ControlBorderStyle.Style1;
-            this.txtDirPath.ExpandButton = HaierLib.Controls.ButtonTextBox.ExpandButtonStyle.Browser;
+            this.txtDirPath.ControlBorderStyle = IxridexLib.Controls.ControlBorderStyle.Style1;
+            this.txtDirPath.ExpandButton = IxridexLib.Controls.ButtonTextBox.ExpandButtonStyle.Browser;
             this.txtDirPath.IsEnterJump = false;
             this.txtDirPath.LineColor = System.Drawing.Color.Indigo;
             this.txtDirPath.Location = new System.Drawing.Point(104, 370);
@@ -661,7 +661,7 @@ namespace AlbeVo
             // 
             // btnImportPhoto
             // 
-            this.btnImportPhoto.BtnStyle = HaierLib.Controls.emunType.XPStyle.关闭;
+            this.btnImportPhoto.BtnStyle = IxridexLib.Controls.emunType.XPStyle.关闭;
             this.btnImportPhoto.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnImportPhoto.CustomBackColor2 = System.Drawing.Color.DarkSlateBlue;
             this.btnImportPhoto.Font = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
