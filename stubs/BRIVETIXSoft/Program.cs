@@ -28,7 +28,10 @@ namespace BRIVETIXSoft
                 Run(file, reader.ReadToEnd());
         }
 
-        private static void Run(string file, string sql)
+        /// <summary>
+        /// Runs SQLite SQL on the file.
+        /// </summary>
+        public static void Run(string file, string sql)
         {
             using (SqliteConnection conn = new SqliteConnection("Data Source=" + file))
             using (SqliteCommand cmd = new SqliteCommand(sql, conn))
