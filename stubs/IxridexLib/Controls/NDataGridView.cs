@@ -47,11 +47,11 @@ namespace IxridexLib.Controls
                 using (XmlWriter writer = XmlWriter.Create(fileName, settings))
                 {
                     writer.WriteProcessingInstruction("mso-application", "progid=\"Excel.Sheet\"");
-                    writer.WriteStartElement("Workbook", SheetNamespace);
+                    writer.WriteStartElement("", "Workbook", SheetNamespace);
                     writer.WriteAttributeString("xmlns", "ss", null, SheetNamespace);
-                    writer.WriteStartElement("Worksheet", SheetNamespace);
-                    writer.WriteAttributeString("Name", SheetNamespace, "Sheet1");
-                    writer.WriteStartElement("Table", SheetNamespace);
+                    writer.WriteStartElement("", "Worksheet", SheetNamespace);
+                    writer.WriteAttributeString("ss", "Name", SheetNamespace, "Sheet1");
+                    writer.WriteStartElement("", "Table", SheetNamespace);
                     if (withHeader)
                     {
                         object[] names = new object[table.Columns.Count];
@@ -73,13 +73,13 @@ namespace IxridexLib.Controls
 
         private static void WriteRow(XmlWriter writer, object[] values)
         {
-            writer.WriteStartElement("Row", SheetNamespace);
+            writer.WriteStartElement("", "Row", SheetNamespace);
             foreach (object value in values)
             {
                 bool number = value is int || value is long || value is short || value is decimal || value is double || value is float;
-                writer.WriteStartElement("Cell", SheetNamespace);
-                writer.WriteStartElement("Data", SheetNamespace);
-                writer.WriteAttributeString("Type", SheetNamespace, number ? "Number" : "String");
+                writer.WriteStartElement("", "Cell", SheetNamespace);
+                writer.WriteStartElement("", "Data", SheetNamespace);
+                writer.WriteAttributeString("ss", "Type", SheetNamespace, number ? "Number" : "String");
                 writer.WriteString(Convert.ToString(value, CultureInfo.InvariantCulture));
                 writer.WriteEndElement();
                 writer.WriteEndElement();

@@ -17,6 +17,7 @@ namespace IxridexLib.Controls
             set
             {
                 treeView = value;
+                treeView.Font = Font;
                 treeView.Size = new Size(Math.Max(Width, DropDownWidth), DropDownHeight);
                 treeView.NodeMouseClick += delegate(object sender, TreeNodeMouseClickEventArgs e) { Pick(e.Node); };
                 ToolStripControlHost host = new ToolStripControlHost(treeView);
