@@ -1,0 +1,158 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using IxridexLib.Controls;
+using IxridexLib.Function;
+using Xunit;
+
+namespace AlbeVo.Tests
+{
+    public class ImportTests : BackOffice
+    {
+        private static readonly string[] Tables =
+        {
+            "BA_Category", "BA_Brand", "BA_Season", "BA_Supplier", "BA_Color", "BA_Size", "BA_Unit", "BA_VIPLevel", "BA_VIP",
+            "SS_VIPTransDetail", "SS_ValueCardTransDetail", "BA_Product", "BA_ProductSKU", "SS_LocationStockList"
+        };
+
+        private DBImport NewImport(bool all)
+        {
+            DBImport db = new DBImport();
+            db.Mdbfile = Source();
+            db.IsCategory = db.IsPorduct = true;
+            db.IsBrand = db.IsSeason = db.IsSupplier = db.IsColor = db.IsSize = db.IsUnit = db.IsVIP = all;
+            return db;
+        }
+
+        private static string[] Column(string sql)
+        {
+            return Query(sql).Rows.Cast<DataRow>().Select(r => Convert.ToString(r[0])).ToArray();
+        }
+
+        [Fact]
+        public void StartUpListsTheActiveShopsThroughTheBackOfficeConfig()
+        {
+            Run("insert into BA_Location values(1,'001','总店',1),(2,'002','分店',1),(3,'003','旧店',0)");
+            Assert.Equal(new[] { "001 总店", "002 分店" }, Basic.GetActiveLocSet().Rows.Cast<DataRow>().Select(r => (string)r["LocationName"]));
+
+            using (frmImport form = new frmImport())
+            {
+                form.Show();
+                Assert.NotNull(form.Icon);
+                ComboBox shops = (ComboBox)form.Controls.Find("cboLocation", true)[0];
+                Assert.Equal(2, shops.Items.Count);
+                Assert.True(form.Controls.Find("btnOK", true)[0].Enabled);
+            }
+
+            File.Move(Exe, Exe + ".hidden");
+            try
+            {
+                Assert.Null(Basic.GetActiveLocSet());
+            }
+            finally
+            {
+                File.Move(Exe + ".hidden", Exe);
+            }
+        }
+
+        [Fact]
+        public void ImportCopiesEveryKindOfDataOnce()
+        {
+            Run("insert into BA_Location values(1,'001','总店',1),(2,'002','分店',1);" +
+                "insert into BA_Category(CategorySID,CategoryName,ParentSID) values(5,'Root',0),(7,'Orphan',99)");
+            DBImport db = NewImport(true);
+            db.LocationSID = 2;
+            Assert.True(db.BeginTrans());
+
+            // New categories number on from the largest SID, parents mapped by name; FixCategory
+            // moves the orphan under the smallest SID.
+            Assert.Equal(new[] { "Root 0", "Orphan 5", "服装 0", "上衣 8", "裤子 8", "T恤 9" },
+                Column("select CategoryName +' '+ ParentSID from BA_Category order by CategorySID"));
+            Assert.Equal(new[] { "BrandA", "O’Neil" }, Column("select BrandName from BA_Brand order by BrandSID"));
+            Assert.Equal(new[] { "春季 2026" }, Column("select SeasonName +' '+ YearName from BA_Season"));
+            Assert.Equal(new[] { "SupA Li 789" }, Column("select SupplierName +' '+ Linkman +' '+ Fax from BA_Supplier"));
+            Assert.Equal(new[] { "01 红" }, Column("select ColorID +' '+ ColorName from BA_Color"));
+            Assert.Equal(new[] { "S 小 1" }, Column("select SizeID +' '+ SizeName +' '+ Sequence from BA_Size"));
+            Assert.Equal(new[] { "件 1" }, Column("select UnitName +' '+ Sequence from BA_Unit"));
+            Assert.Equal(new[] { "1 金卡" }, Column("select VipLevelSID +' '+ VipLevelName from BA_VIPLevel"));
+            Assert.Equal(new[] { "1 V001 2", "2 V002 2" }, Column("select VIPSID +' '+ VIPCode +' '+ LocationSID from BA_VIP order by VIPSID"));
+            Assert.Equal(new[] { "-1 V001 1 50 500.5 2" }, Column("select BillSID +' '+ BillCode +' '+ VIPSID +' '+ Credit +' '+ Price +' '+ LocationSID from SS_VIPTransDetail"));
+            Assert.Equal(new[] { "-1 V001 1 200 2" }, Column("select BillSID +' '+ BillCode +' '+ VIPSID +' '+ Price +' '+ LocationSID from SS_ValueCardTransDetail"));
+
+            // Only the on-sale product with stock, with its category, brand, season and supplier found by name.
+            Assert.Equal(new[] { "1 P001 11 1 1 1" }, Column("select ProductSID +' '+ ProductID +' '+ CategorySID +' '+ BrandSID +' '+ SeasonSID +' '+ SupplierSID from BA_Product"));
+            Assert.Equal(new[] { "1 P001-01-S" }, Column("select ProductSID +' '+ ProductSKU from BA_ProductSKU"));
+            Assert.Equal(new[] { "1 1 0", "2 1 0" }, Column("select LocationSID +' '+ SKUSID +' '+ StockQuantity from SS_LocationStockList order by LocationSID"));
+
+            long[] before = Tables.Select(Count).ToArray();
+            Assert.True(NewImport(true).BeginTrans());
+            Assert.Equal(before, Tables.Select(Count).ToArray());
+        }
+
+        [Fact]
+        public void ProductOptionsTakeInStockAtOrBelowZeroAndOffSaleProducts()
+        {
+            Run("insert into BA_Location values(1,'001','总店',1)");
+            Assert.True(NewImport(false).BeginTrans());
+            Assert.Equal(new[] { "P001-01-S" }, Column("select ProductSKU from BA_ProductSKU order by SKUSID"));
+
+            // The product is there already: only its missing SKU and stock row are added.
+            DBImport db = NewImport(false);
+            db.IsPAllStock = true;
+            Assert.True(db.BeginTrans());
+            Assert.Equal(new[] { "1 P001-01-S", "1 P001-01-M" }, Column("select ProductSID +' '+ ProductSKU from BA_ProductSKU order by SKUSID"));
+            Assert.Equal(2, Count("SS_LocationStockList"));
+
+            db = NewImport(false);
+            db.IsPAllState = true;
+            Assert.True(db.BeginTrans());
+            Assert.Equal(new[] { "P001", "P002" }, Column("select ProductID from BA_Product order by ProductSID"));
+            Assert.Equal(new[] { "1 P001-01-S", "1 P001-01-M", "2 P002-01-S" }, Column("select ProductSID +' '+ ProductSKU from BA_ProductSKU order by SKUSID"));
+            Assert.Equal(3, Count("SS_LocationStockList"));
+        }
+
+        [Fact]
+        public void StockExportWritesTheSourceStockToAnExcelFile()
+        {
+            DBImport db = NewImport(false);
+            Assert.True(db.BeginTrans());
+            NDataGridView grid = new NDataGridView();
+            grid.DataSource = db.GetSKUStockSet();
+            string file = Path.Combine(Folder, "stock.xls");
+            Assert.True(grid.ExportToExcelByXml(file, true));
+
+            XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
+            string[][] rows = XDocument.Load(file).Descendants(ss + "Row")
+                .Select(r => r.Descendants(ss + "Data").Select(d => d.Value).ToArray()).ToArray();
+            Assert.Equal(new[] { new[] { "条码", "库存数", "成本" }, new[] { "P001-01-S", "5", "40" } }, rows);
+
+            db.IsPAllState = db.IsPAllStock = true;
+            Assert.Equal(new[] { "P001-01-S", "P001-01-M", "P002-01-S" }, db.GetSKUStockSet().Rows.Cast<DataRow>().Select(r => (string)r["条码"]));
+        }
+
+        [Fact]
+        public void TillImportTakesEverythingWhateverTheOptions()
+        {
+            Run("insert into BA_Location values(1,'001','总店',1)");
+            DBImportFPOS db = new DBImportFPOS();
+            db.Mdbfile = Source();
+            Assert.True(db.BeginTrans());
+            Assert.Equal(new long[] { 4, 2, 1, 1, 1, 1, 1, 1, 2, 1, 1, 2, 3, 3 }, Tables.Select(Count).ToArray());
+            Assert.Equal(3, db.GetSKUStockSet().Rows.Count);
+        }
+
+        [Fact]
+        public void FailingBrandBatchStopsTheImportWithItsMessage()
+        {
+            Run("create trigger NoBrand before insert on BA_Brand begin select raise(abort,'brand refused'); end");
+            DBImport db = NewImport(true);
+            Assert.False(db.BeginTrans());
+            Assert.StartsWith("Brand:", AppError.Message);
+            Assert.Contains("brand refused", AppError.Message);
+            Assert.Equal(0, Count("BA_Season"));
+        }
+    }
+}
