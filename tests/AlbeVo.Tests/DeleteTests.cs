@@ -39,7 +39,7 @@ namespace AlbeVo.Tests
             using (frmProductDelete form = new frmProductDelete())
             {
                 form.Show();
-                Assert.NotNull(form.Icon);
+                Assert.Equal(0, form.Icon.ToBitmap().GetPixel(8, 8).A); // the blank placeholder icon from the resources
                 Assert.Equal(2, ((ComboBox)form.Controls.Find("cboBrand", true)[0]).Items.Count);
                 Assert.Single(((ComboBox)form.Controls.Find("cboSeason", true)[0]).Items);
                 Assert.Single(((ComboBox)form.Controls.Find("cboSupplier", true)[0]).Items);

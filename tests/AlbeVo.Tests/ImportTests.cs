@@ -41,7 +41,7 @@ namespace AlbeVo.Tests
             using (frmImport form = new frmImport())
             {
                 form.Show();
-                Assert.NotNull(form.Icon);
+                Assert.Equal(0, form.Icon.ToBitmap().GetPixel(8, 8).A); // the blank placeholder icon from the resources
                 ComboBox shops = (ComboBox)form.Controls.Find("cboLocation", true)[0];
                 Assert.Equal(2, shops.Items.Count);
                 Assert.True(form.Controls.Find("btnOK", true)[0].Enabled);
