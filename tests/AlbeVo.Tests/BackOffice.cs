@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using IxridexLib.DBUtility;
 using Xunit;
@@ -80,6 +81,14 @@ insert into BA_ProductSKU(SKUSID,ProductSID,ProductSKU,BarCode,ColorName,SizeNam
             DataSet ds;
             DB.RunSql(sql, out ds);
             return ds.Tables[0];
+        }
+
+        /// <summary>
+        /// The first column of the query's rows, as text.
+        /// </summary>
+        protected static string[] Column(string sql)
+        {
+            return Query(sql).Rows.Cast<DataRow>().Select(r => Convert.ToString(r[0])).ToArray();
         }
 
         protected static long Count(string table)

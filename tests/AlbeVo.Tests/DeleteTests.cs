@@ -27,7 +27,7 @@ namespace AlbeVo.Tests
 
         private static string[] Products(string table)
         {
-            return Query("select ProductSID from " + table + " order by ProductSID").Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray();
+            return Column("select ProductSID from " + table + " order by ProductSID");
         }
 
         [Fact]
@@ -78,7 +78,7 @@ namespace AlbeVo.Tests
             Assert.True(pd.BatchDeleteProduct());
             foreach (string table in Trade.Split(','))
                 Assert.Equal(new[] { "2" }, Products(table));
-            Assert.Equal(new[] { "1 0", "2 5", "3 0" }, Query("select ProductSID +' '+ StockQuantity from SS_LocationStockList order by ProductSID").Rows.Cast<DataRow>().Select(r => (string)r[0]));
+            Assert.Equal(new[] { "1 0", "2 5", "3 0" }, Column("select ProductSID +' '+ StockQuantity from SS_LocationStockList order by ProductSID"));
             Assert.Equal(new[] { "1", "2", "3" }, Products("BA_Product"));
 
             pd.IsDeleAll = true;

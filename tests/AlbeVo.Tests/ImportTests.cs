@@ -27,11 +27,6 @@ namespace AlbeVo.Tests
             return db;
         }
 
-        private static string[] Column(string sql)
-        {
-            return Query(sql).Rows.Cast<DataRow>().Select(r => Convert.ToString(r[0])).ToArray();
-        }
-
         [Fact]
         public void StartUpListsTheActiveShopsThroughTheBackOfficeConfig()
         {
