@@ -171,7 +171,7 @@ namespace AlbeVo
                         // The parent is matched by the name that the source self-join supplied. If
                         // no category with that name exists in the target, the old ParentSID is
                         // kept as it is.
-                        DB.RunSql("select CategorySID from BA_Category where CategoryName='" + SqlText(r["ParentName"]) + "'", out obj);
+                        DB.RunSql("select CategorySID from BA_Category where CategoryName='" + r["ParentName"].ToString().Replace("'", "’") + "'", out obj);
                         if (obj == null)
                             parentID = Convert.ToInt32(r["ParentSID"]);
                         else
@@ -781,7 +781,7 @@ namespace AlbeVo
             DataTable table = Basic.GetProductCategorys();
             foreach (DataRow r in table.Rows)
             {
-                DB.RunSql("select CategorySID from BA_Category where CategoryName='" + SqlText(r["CategoryName"]) + "'", out obj);
+                DB.RunSql("select CategorySID from BA_Category where CategoryName='" + r["CategoryName"].ToString().Replace("'", "’") + "'", out obj);
                 if (obj != null)
                 {
                     id = Convert.ToInt32(obj);
@@ -799,7 +799,7 @@ namespace AlbeVo
             table = Basic.GetProductBrands();
             foreach (DataRow r in table.Rows)
             {
-                DB.RunSql("select BrandSID from BA_Brand where BrandName='" + SqlText(r["BrandName"]) + "'", out obj);
+                DB.RunSql("select BrandSID from BA_Brand where BrandName='" + r["BrandName"].ToString().Replace("'", "’") + "'", out obj);
                 if (obj != null)
                 {
                     id = Convert.ToInt32(obj);
@@ -815,7 +815,7 @@ namespace AlbeVo
             table = Basic.GetProductSeasons();
             foreach (DataRow r in table.Rows)
             {
-                DB.RunSql("select SeasonSID from BA_Season where SeasonName='" + SqlText(r["SeasonName"]) + "'", out obj);
+                DB.RunSql("select SeasonSID from BA_Season where SeasonName='" + r["SeasonName"].ToString().Replace("'", "’") + "'", out obj);
                 if (obj != null)
                 {
                     id = Convert.ToInt32(obj);
@@ -831,7 +831,7 @@ namespace AlbeVo
             table = Basic.GetProductSuppliers();
             foreach (DataRow r in table.Rows)
             {
-                DB.RunSql("select SupplierSID from BA_Supplier where SupplierName='" + SqlText(r["SupplierName"]) + "'", out obj);
+                DB.RunSql("select SupplierSID from BA_Supplier where SupplierName='" + r["SupplierName"].ToString().Replace("'", "’") + "'", out obj);
                 if (obj != null)
                 {
                     id = Convert.ToInt32(obj);

@@ -58,13 +58,18 @@ namespace AlbeVo.Tests
         {
             Run("insert into BA_Location values(1,'001','总店',1),(2,'002','分店',1);" +
                 "insert into BA_Category(CategorySID,CategoryName,ParentSID) values(5,'Root',0),(7,'Orphan',99)");
+            // A parent and a brand whose names have an apostrophe are found again in their stored form (’).
+            BRIVETIXSoft.Program.Run(Source(), "insert into BA_Category(CategorySID,CategoryName,ParentSID) values(5,'Men''s',4),(6,'Jeans',5);" +
+                "insert into BA_Product select 3,'P003',ProductName,Unit,6,2,1,1,TagPrice,TradePrice,VIPPrice,ImportPrice,Discount,Price,UnitCost,RefCost,IsActive," +
+                "IsOnSale,Material,Remark,UserSID,VIPCredit,IsPhoto,LastModifiedDate from BA_Product where ProductSID=1;" +
+                "insert into BA_ProductSKU select 4,3,'P003-01-S',BarCode,ColorName,SizeName,MinStock,IsActive,StockQuantity,LastModifiedDate from BA_ProductSKU where SKUSID=1");
             DBImport db = NewImport(true);
             db.LocationSID = 2;
             Assert.True(db.BeginTrans());
 
             // New categories number on from the largest SID, parents mapped by name; FixCategory
             // moves the orphan under the smallest SID.
-            Assert.Equal(new[] { "Root 0", "Orphan 5", "服装 0", "上衣 8", "裤子 8", "T恤 9" },
+            Assert.Equal(new[] { "Root 0", "Orphan 5", "服装 0", "上衣 8", "裤子 8", "T恤 9", "Men’s 10", "Jeans 12" },
                 Column("select CategoryName +' '+ ParentSID from BA_Category order by CategorySID"));
             Assert.Equal(new[] { "BrandA", "O’Neil" }, Column("select BrandName from BA_Brand order by BrandSID"));
             Assert.Equal(new[] { "春季 2026" }, Column("select SeasonName +' '+ YearName from BA_Season"));
@@ -77,10 +82,12 @@ namespace AlbeVo.Tests
             Assert.Equal(new[] { "-1 V001 1 50 500.5 2" }, Column("select BillSID +' '+ BillCode +' '+ VIPSID +' '+ Credit +' '+ Price +' '+ LocationSID from SS_VIPTransDetail"));
             Assert.Equal(new[] { "-1 V001 1 200 2" }, Column("select BillSID +' '+ BillCode +' '+ VIPSID +' '+ Price +' '+ LocationSID from SS_ValueCardTransDetail"));
 
-            // Only the on-sale product with stock, with its category, brand, season and supplier found by name.
-            Assert.Equal(new[] { "1 P001 11 1 1 1" }, Column("select ProductSID +' '+ ProductID +' '+ CategorySID +' '+ BrandSID +' '+ SeasonSID +' '+ SupplierSID from BA_Product"));
-            Assert.Equal(new[] { "1 P001-01-S" }, Column("select ProductSID +' '+ ProductSKU from BA_ProductSKU"));
-            Assert.Equal(new[] { "1 1 0", "2 1 0" }, Column("select LocationSID +' '+ SKUSID +' '+ StockQuantity from SS_LocationStockList order by LocationSID"));
+            // Only the on-sale products with stock, with their category, brand, season and supplier found by name.
+            Assert.Equal(new[] { "1 P001 11 1 1 1", "2 P003 13 2 1 1" },
+                Column("select ProductSID +' '+ ProductID +' '+ CategorySID +' '+ BrandSID +' '+ SeasonSID +' '+ SupplierSID from BA_Product order by ProductSID"));
+            Assert.Equal(new[] { "1 P001-01-S", "2 P003-01-S" }, Column("select ProductSID +' '+ ProductSKU from BA_ProductSKU order by SKUSID"));
+            Assert.Equal(new[] { "1 1 0", "1 2 0", "2 1 0", "2 2 0" },
+                Column("select LocationSID +' '+ SKUSID +' '+ StockQuantity from SS_LocationStockList order by LocationSID,SKUSID"));
 
             long[] before = Tables.Select(Count).ToArray();
             Assert.True(NewImport(true).BeginTrans());
