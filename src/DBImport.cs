@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Globalization;
@@ -128,7 +129,7 @@ namespace AlbeVo
 
             #region 处理ImportCategory表
 
-            if (isCategory)
+            if (isCategory && dsMdb.Tables.Contains("BA_Category"))
             {
                 id = 0;
                 parentID = 0;
@@ -189,7 +190,7 @@ namespace AlbeVo
 
             #region 处理BA_Brand表
 
-            if (isBrand)
+            if (isBrand && dsMdb.Tables.Contains("BA_Brand"))
             {
                 id = 0;
                 sb = new StringBuilder();
@@ -238,7 +239,7 @@ namespace AlbeVo
 
             #region 处理BA_Season表
 
-            if (isSeason)
+            if (isSeason && dsMdb.Tables.Contains("BA_Season"))
             {
                 id = 0;
                 sb = new StringBuilder();
@@ -286,7 +287,7 @@ namespace AlbeVo
 
             #region 处理BA_Supplier表
 
-            if (isSupplier)
+            if (isSupplier && dsMdb.Tables.Contains("BA_Supplier"))
             {
                 id = 0;
                 sb = new StringBuilder();
@@ -334,7 +335,7 @@ namespace AlbeVo
 
             #region 处理BA_Color表
 
-            if (isColor)
+            if (isColor && dsMdb.Tables.Contains("BA_Color"))
             {
                 sb = new StringBuilder();
                 foreach (DataRow r in dsMdb.Tables["BA_Color"].Rows)
@@ -366,7 +367,7 @@ namespace AlbeVo
 
             #region 处理BA_Size表
 
-            if (isSize)
+            if (isSize && dsMdb.Tables.Contains("BA_Size"))
             {
                 id = 0;
                 sb = new StringBuilder();
@@ -414,7 +415,7 @@ namespace AlbeVo
 
             #region 处理BA_Unit表
 
-            if (isUnit)
+            if (isUnit && dsMdb.Tables.Contains("BA_Unit"))
             {
                 id = 0;
                 sb = new StringBuilder();
@@ -461,24 +462,42 @@ namespace AlbeVo
             if (isVIP)
             {
                 int vipID, transSID, valueSID;
+                // The target VipLevelSID of each source level, by the source VipLevelSID as text.
+                Dictionary<string, object> levelSIDs = new Dictionary<string, object>();
+                id = 0;
                 sb = new StringBuilder();
+                if (dsMdb.Tables.Contains("BA_VIPLevel"))
                 foreach (DataRow r in dsMdb.Tables["BA_VIPLevel"].Rows)
                 {
-                    // VIP levels keep their source VipLevelSID, so the VIP rows that refer to them
-                    // still point at the right level. A level is skipped if either its SID or its
-                    // name is already taken.
-                    DB.RunSql("select 1 from BA_VIPLevel where VipLevelSID=" + SqlNumber(r["VipLevelSID"]), out obj);
-                    if (obj != null)
-                        continue;
-
+                    // A level whose name is already taken is skipped, and its members go to the
+                    // level of that name. A level whose SID is taken by another level gets a new
+                    // SID above those of both files; the others keep their source VipLevelSID.
                     DB.RunSql("select VipLevelSID from BA_VIPLevel where VipLevelName='" + SqlText(r["VipLevelName"]) + "'", out obj);
                     if (obj != null)
+                    {
+                        levelSIDs[r["VipLevelSID"].ToString()] = obj;
                         continue;
+                    }
+
+                    object levelSID = r["VipLevelSID"];
+                    DB.RunSql("select 1 from BA_VIPLevel where VipLevelSID=" + SqlNumber(r["VipLevelSID"]), out obj);
+                    if (obj != null)
+                    {
+                        if (id == 0)//第一次
+                        {
+                            DB.RunSql("select max(VipLevelSID) from BA_VIPLevel", out obj);
+                            id = Math.Max(Convert.ToInt32(obj), Convert.ToInt32(dsMdb.Tables["BA_VIPLevel"].Compute("max(VipLevelSID)", ""))) + 1;
+                        }
+                        else
+                            id++;
+                        levelSID = id;
+                    }
+                    levelSIDs[r["VipLevelSID"].ToString()] = levelSID;
 
                     // Levels must be committed before any member rows, which are inserted below
                     // and carry VipLevelSID.
                     sb.Append(" insert into BA_VipLevel(VipLevelSID,VipLevelName,UnitiveDiscount,UpgradePoint,CreditRate,LastModifiedDate)");
-                    sb.Append(" values(" + SqlNumber(r["VipLevelSID"]) + ",'" + SqlText(r["VipLevelName"]) + "'," + SqlNumber(r["UnitiveDiscount"]) + "," + SqlNumber(r["UpgradePoint"]) +
+                    sb.Append(" values(" + SqlNumber(levelSID) + ",'" + SqlText(r["VipLevelName"]) + "'," + SqlNumber(r["UnitiveDiscount"]) + "," + SqlNumber(r["UpgradePoint"]) +
                         ",1,getdate())");
                 }
                 if (sb.Length > 1)
@@ -500,6 +519,7 @@ namespace AlbeVo
                 valueSID = 0;
                 // Each member gets its own batch and parameter set, so one failing member does not
                 // stop the others.
+                if (dsMdb.Tables.Contains("BA_VIP"))
                 foreach (DataRow r in dsMdb.Tables["BA_VIP"].Rows)
                 {
                     DB.RunSql("select 1 from BA_VIP where VIPCode='" + SqlText(r["VIPCode"]) + "'", out obj);
@@ -573,7 +593,7 @@ namespace AlbeVo
                     DB.MakeInParam("@TotalPrice", SqlDbType.Decimal, 9, r["TotalPrice"]),
                     DB.MakeInParam("@ValueCardPrice", SqlDbType.Decimal, 9, r["ValueCardPrice"]),
                     DB.MakeInParam("@TotalCredit", SqlDbType.Int, 4, r["TotalCredit"]),
-                    DB.MakeInParam("@VipLevelSID", SqlDbType.SmallInt, 2, r["VipLevelSID"]),
+                    DB.MakeInParam("@VipLevelSID", SqlDbType.SmallInt, 2, levelSIDs.ContainsKey(r["VipLevelSID"].ToString()) ? levelSIDs[r["VipLevelSID"].ToString()] : r["VipLevelSID"]),
                     DB.MakeInParam("@Birthday", SqlDbType.VarChar, 10, r["Birthday"] ),
                     DB.MakeInParam("@IsLunarBirth", SqlDbType.Bit, 1, r["IsLunarBirth"]),
                     DB.MakeInParam("@EffectiveDate", SqlDbType.DateTime, 8, r["EffectiveDate"]),
@@ -605,7 +625,7 @@ namespace AlbeVo
 
             #region 处理商品数据
 
-            if (isPorduct)
+            if (isPorduct && dsMdb.Tables.Contains("BA_Product") && dsMdb.Tables.Contains("BA_ProductSKU"))
             {
                 // Rewrites the product rows' foreign keys from the target database by name before
                 // any product is written. It always returns true.
@@ -779,6 +799,7 @@ namespace AlbeVo
             object obj;
             int id;
             DataTable table = Basic.GetProductCategorys();
+            if (table != null)
             foreach (DataRow r in table.Rows)
             {
                 DB.RunSql("select CategorySID from BA_Category where CategoryName='" + r["CategoryName"].ToString().Replace("'", "’") + "'", out obj);
@@ -797,6 +818,7 @@ namespace AlbeVo
 
 
             table = Basic.GetProductBrands();
+            if (table != null)
             foreach (DataRow r in table.Rows)
             {
                 DB.RunSql("select BrandSID from BA_Brand where BrandName='" + r["BrandName"].ToString().Replace("'", "’") + "'", out obj);
@@ -813,6 +835,7 @@ namespace AlbeVo
 
 
             table = Basic.GetProductSeasons();
+            if (table != null)
             foreach (DataRow r in table.Rows)
             {
                 DB.RunSql("select SeasonSID from BA_Season where SeasonName='" + r["SeasonName"].ToString().Replace("'", "’") + "'", out obj);
@@ -829,6 +852,7 @@ namespace AlbeVo
 
 
             table = Basic.GetProductSuppliers();
+            if (table != null)
             foreach (DataRow r in table.Rows)
             {
                 DB.RunSql("select SupplierSID from BA_Supplier where SupplierName='" + r["SupplierName"].ToString().Replace("'", "’") + "'", out obj);
@@ -1024,7 +1048,8 @@ namespace AlbeVo
         /// Reads SKU code, stock quantity and unit cost from the source file, with the column names
         /// aliased for display. It uses the same state and stock filters, and here the filter also
         /// checks that the product itself is active. It uses the connection string set by
-        /// GetMDBData, so that method must run first.
+        /// GetMDBData, so that method must run first. It returns null when the query gives no data
+        /// set.
         /// </summary>
         public DataTable GetSKUStockSet()
         {
@@ -1039,7 +1064,7 @@ namespace AlbeVo
 
             DataSet ds;
             OleDb.DB.RunSql(sql, out ds);
-            return ds.Tables[0];
+            return ds == null ? null : ds.Tables[0];
         }
 
         /// <summary>
@@ -1053,12 +1078,12 @@ namespace AlbeVo
 
         /// <summary>
         /// Formats with the invariant culture, so 12.5 always becomes "12.5" and never "12,5". Null
-        /// or DBNull gives an empty string, which leaves an empty value in the SQL text.
+        /// or DBNull gives null, so an empty source value is stored as NULL.
         /// </summary>
         private static string SqlNumber(object value)
         {
             if (value == null || value == DBNull.Value)
-                return string.Empty;
+                return "null";
             return Convert.ToDecimal(value, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
         }
     }

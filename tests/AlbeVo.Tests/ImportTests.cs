@@ -57,12 +57,14 @@ namespace AlbeVo.Tests
         public void ImportCopiesEveryKindOfDataOnce()
         {
             Run("insert into BA_Location values(1,'001','总店',1),(2,'002','分店',1);" +
-                "insert into BA_Category(CategorySID,CategoryName,ParentSID) values(5,'Root',0),(7,'Orphan',99)");
+                "insert into BA_Category(CategorySID,CategoryName,ParentSID) values(5,'Root',0),(7,'Orphan',99);" +
+                "insert into BA_VIPLevel(VipLevelSID,VipLevelName) values(1,'普卡')");
             // A parent and a brand whose names have an apostrophe are found again in their stored form (’).
             BRIVETIXSoft.Program.Run(Source(), "insert into BA_Category(CategorySID,CategoryName,ParentSID) values(5,'Men''s',4),(6,'Jeans',5);" +
                 "insert into BA_Product select 3,'P003',ProductName,Unit,6,2,1,1,TagPrice,TradePrice,VIPPrice,ImportPrice,Discount,Price,UnitCost,RefCost,IsActive," +
                 "IsOnSale,Material,Remark,UserSID,VIPCredit,IsPhoto,LastModifiedDate from BA_Product where ProductSID=1;" +
-                "insert into BA_ProductSKU select 4,3,'P003-01-S',BarCode,ColorName,SizeName,MinStock,IsActive,StockQuantity,LastModifiedDate from BA_ProductSKU where SKUSID=1");
+                "insert into BA_ProductSKU select 4,3,'P003-01-S',BarCode,ColorName,SizeName,MinStock,IsActive,StockQuantity,LastModifiedDate from BA_ProductSKU where SKUSID=1;" +
+                "update BA_ProductSKU set MinStock=null where SKUSID=1");
             DBImport db = NewImport(true);
             db.LocationSID = 2;
             Assert.True(db.BeginTrans());
@@ -77,15 +79,16 @@ namespace AlbeVo.Tests
             Assert.Equal(new[] { "01 红" }, Column("select ColorID +' '+ ColorName from BA_Color"));
             Assert.Equal(new[] { "S 小 1" }, Column("select SizeID +' '+ SizeName +' '+ Sequence from BA_Size"));
             Assert.Equal(new[] { "件 1" }, Column("select UnitName +' '+ Sequence from BA_Unit"));
-            Assert.Equal(new[] { "1 金卡" }, Column("select VipLevelSID +' '+ VipLevelName from BA_VIPLevel"));
-            Assert.Equal(new[] { "1 V001 2", "2 V002 2" }, Column("select VIPSID +' '+ VIPCode +' '+ LocationSID from BA_VIP order by VIPSID"));
+            // The source level's SID is taken by another level: it and its members get a new one.
+            Assert.Equal(new[] { "1 普卡", "2 金卡" }, Column("select VipLevelSID +' '+ VipLevelName from BA_VIPLevel order by VipLevelSID"));
+            Assert.Equal(new[] { "1 V001 2 2", "2 V002 2 2" }, Column("select VIPSID +' '+ VIPCode +' '+ VipLevelSID +' '+ LocationSID from BA_VIP order by VIPSID"));
             Assert.Equal(new[] { "-1 V001 1 50 500.5 2" }, Column("select BillSID +' '+ BillCode +' '+ VIPSID +' '+ Credit +' '+ Price +' '+ LocationSID from SS_VIPTransDetail"));
             Assert.Equal(new[] { "-1 V001 1 200 2" }, Column("select BillSID +' '+ BillCode +' '+ VIPSID +' '+ Price +' '+ LocationSID from SS_ValueCardTransDetail"));
 
             // Only the on-sale products with stock, with their category, brand, season and supplier found by name.
             Assert.Equal(new[] { "1 P001 11 1 1 1", "2 P003 13 2 1 1" },
                 Column("select ProductSID +' '+ ProductID +' '+ CategorySID +' '+ BrandSID +' '+ SeasonSID +' '+ SupplierSID from BA_Product order by ProductSID"));
-            Assert.Equal(new[] { "1 P001-01-S", "2 P003-01-S" }, Column("select ProductSID +' '+ ProductSKU from BA_ProductSKU order by SKUSID"));
+            Assert.Equal(new[] { "1 P001-01-S ", "2 P003-01-S 0" }, Column("select ProductSID +' '+ ProductSKU +' '+ isnull(MinStock,'') from BA_ProductSKU order by SKUSID"));
             Assert.Equal(new[] { "1 1 0", "1 2 0", "2 1 0", "2 2 0" },
                 Column("select LocationSID +' '+ SKUSID +' '+ StockQuantity from SS_LocationStockList order by LocationSID,SKUSID"));
 
@@ -133,6 +136,11 @@ namespace AlbeVo.Tests
 
             db.IsPAllState = db.IsPAllStock = true;
             Assert.Equal(new[] { "P001-01-S", "P001-01-M", "P002-01-S" }, db.GetSKUStockSet().Rows.Cast<DataRow>().Select(r => (string)r["条码"]));
+
+            // With no source data set there is nothing to export.
+            File.Delete(Source());
+            grid.DataSource = db.GetSKUStockSet();
+            Assert.False(grid.ExportToExcelByXml(file, true));
         }
 
         [Fact]
@@ -141,8 +149,10 @@ namespace AlbeVo.Tests
             Run("insert into BA_Location values(1,'001','总店',1)");
             DBImportFPOS db = new DBImportFPOS();
             db.Mdbfile = Source();
+            // A till file without a unit table: the rest is still imported.
+            BRIVETIXSoft.Program.Run(Source(), "drop table BA_Unit");
             Assert.True(db.BeginTrans());
-            Assert.Equal(new long[] { 4, 2, 1, 1, 1, 1, 1, 1, 2, 1, 1, 2, 3, 3 }, Tables.Select(Count).ToArray());
+            Assert.Equal(new long[] { 4, 2, 1, 1, 1, 1, 0, 1, 2, 1, 1, 2, 3, 3 }, Tables.Select(Count).ToArray());
             Assert.Equal(3, db.GetSKUStockSet().Rows.Count);
         }
 
