@@ -173,6 +173,8 @@ namespace AlbeVo
             DBImportFPOS db = new DBImportFPOS();
             db.Mdbfile = this.txtDBFile.Text;
 
+            // A) stays disabled afterwards if the form load disabled it.
+            bool isOK = this.btnOK.Enabled;
             this.mLoading1.Visible = this.mLoading1.IsActive = true;
             this.Cursor = Cursors.WaitCursor;
             this.btnOK.Enabled = this.btnImportPOS.Enabled = this.btnImportPhoto.Enabled = false;
@@ -184,7 +186,8 @@ namespace AlbeVo
                     {
                         this.mLoading1.Visible = this.mLoading1.IsActive = false;
                         this.Cursor = Cursors.Default;
-                        this.btnOK.Enabled = this.btnImportPOS.Enabled = this.btnImportPhoto.Enabled = true;
+                        this.btnOK.Enabled = isOK;
+                        this.btnImportPOS.Enabled = this.btnImportPhoto.Enabled = true;
 
                         if (isFlag)
                         {

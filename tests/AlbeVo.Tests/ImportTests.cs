@@ -157,6 +157,28 @@ namespace AlbeVo.Tests
         }
 
         [Fact]
+        public void WithoutShopsTheSingleShopImportStaysOffAfterATillImport()
+        {
+            // Closes the message boxes (no shop, the export question) as they come up.
+            Timer closer = new Timer { Interval = 100 };
+            closer.Tick += delegate { foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => !(f is frmImport)).ToArray()) box.Close(); };
+            closer.Start();
+            using (frmImport form = new frmImport())
+            {
+                form.Show();
+                Control ok = form.Controls.Find("btnOK", true)[0], till = form.Controls.Find("btnImportPOS", true)[0];
+                Assert.False(ok.Enabled);
+                form.Controls.Find("txtDBFile", true)[0].Text = Source();
+                ((Button)till).PerformClick();
+                for (DateTime end = DateTime.Now.AddSeconds(30); !till.Enabled && DateTime.Now < end; )
+                    Application.DoEvents();
+                Assert.Equal(2, Count("BA_Brand"));
+                Assert.False(ok.Enabled);
+            }
+            closer.Dispose();
+        }
+
+        [Fact]
         public void FailingBrandBatchStopsTheImportWithItsMessage()
         {
             Run("create trigger NoBrand before insert on BA_Brand begin select raise(abort,'brand refused'); end");
