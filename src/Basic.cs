@@ -158,16 +158,17 @@ namespace AlbeVo
 		public static bool AddProductPoto(string filePath,int productSID)
 		{//插入图片信息
 			// Any image format readable by System.Drawing is re-encoded as JPEG before storing.
-			System.IO.Stream sr=System.IO.File.Open(filePath,System.IO.FileMode.Open);
 			byte[] photo=null;
-			System.Drawing.Image img=System.Drawing.Image.FromStream(sr);
-			System.IO.MemoryStream ms=new System.IO.MemoryStream();
-			img.Save(ms,System.Drawing.Imaging.ImageFormat.Jpeg);//转换为Jpeg
-			photo=new byte[ms.Length];
-			ms.Position=0;
-			ms.Read(photo,0,(int)ms.Length);
-			ms.Close();
-			sr.Close();
+			using(System.IO.Stream sr=System.IO.File.Open(filePath,System.IO.FileMode.Open))
+			using(System.Drawing.Image img=System.Drawing.Image.FromStream(sr))
+			{
+				System.IO.MemoryStream ms=new System.IO.MemoryStream();
+				img.Save(ms,System.Drawing.Imaging.ImageFormat.Jpeg);//转换为Jpeg
+				photo=new byte[ms.Length];
+				ms.Position=0;
+				ms.Read(photo,0,(int)ms.Length);
+				ms.Close();
+			}
 			// Deleting first keeps at most one photo row per product before the new one is
 			// inserted.
 			string sql=" delete from BA_ProductPhoto where ProductSID=@ProductSID insert into BA_ProductPhoto(ProductSID,Photo,LastModifiedDate) values(@ProductSID,@Photo,getdate())";
