@@ -160,11 +160,11 @@ namespace AlbeVo.Tests
         public void WithoutShopsTheSingleShopImportStaysOffAfterATillImport()
         {
             // Closes the message boxes (no shop, the export question) as they come up.
-            Timer closer = new Timer { Interval = 100 };
-            closer.Tick += delegate { foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => !(f is frmImport)).ToArray()) box.Close(); };
-            closer.Start();
+            using (Timer closer = new Timer { Interval = 100 })
             using (frmImport form = new frmImport())
             {
+                closer.Tick += delegate { foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => !(f is frmImport)).ToArray()) box.Close(); };
+                closer.Start();
                 form.Show();
                 Control ok = form.Controls.Find("btnOK", true)[0], till = form.Controls.Find("btnImportPOS", true)[0];
                 Assert.False(ok.Enabled);
@@ -175,7 +175,6 @@ namespace AlbeVo.Tests
                 Assert.Equal(2, Count("BA_Brand"));
                 Assert.False(ok.Enabled);
             }
-            closer.Dispose();
         }
 
         [Fact]
