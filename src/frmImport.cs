@@ -10,7 +10,6 @@ namespace AlbeVo
 {
     public class frmImport : Form
     {
-        // Fields
         private CheckBox chkBrand;
         private CheckBox chkCategory;
         private CheckBox chkColor;
@@ -40,7 +39,6 @@ namespace AlbeVo
         private MComboBox cboLocation;
         private NDataGridView grid;
 
-        // Methods
         public frmImport()
         {
             this.InitializeComponent();
@@ -140,13 +138,11 @@ namespace AlbeVo
                         // AppError.Message is read on the UI thread after the background work has
                         // finished, so it reflects the failure from BeginTrans.
                         MessageBox.Show("导入失败：" + AppError.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                        return;
                     };
                     // Marshals the result back to the UI thread. Every control update and message
                     // box after the import must stay inside method, because only that thread may
                     // touch the form.
                     this.BeginInvoke(method);
-                    return;
                 };
             // The import runs on a thread-pool thread through the delegate's BeginInvoke, so the
             // form stays responsive while db.BeginTrans works. Nothing inside work may touch a
@@ -219,10 +215,8 @@ namespace AlbeVo
                             return;
                         }
                         MessageBox.Show("导入失败：" + AppError.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                        return;
                     };
                     this.BeginInvoke(method);
-                    return;
                 };
             work.BeginInvoke(null, null);
         }
